@@ -175,7 +175,7 @@ public class TutorialUI : MonoBehaviour {
         if ( string.IsNullOrEmpty( currentData.Speaker ) ) {
             speakerSprite.enabled = true;
             speakerTexture.enabled = false;
-            speakerLabel.text = TextManager.GetText( "xian_chang_name" ) + "：";
+            speakerLabel.text = LocalizationTool.GetText( "xian_chang_name" ) + "：";
         }
         else {
             speakerSprite.enabled = false;
@@ -193,7 +193,7 @@ public class TutorialUI : MonoBehaviour {
                     speakerLabel.text = Player.PlayerName + "：";
                 }
                 else {
-                    speakerLabel.text = TextManager.GetText( "me_name" ) + "：";
+                    speakerLabel.text = LocalizationTool.GetText( "me_name" ) + "：";
                 }
             }
             else {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PreBattleArmyItem : MonoBehaviour {
+	public UISprite armyIcon;
+	public UILabel armyLabel;
+}

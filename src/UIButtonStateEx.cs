@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIButtonStateEx : MonoBehaviour {
+	public GameObject pressedState;
+
+	public bool Press {
+		set { pressedState.SetActive( value ); }
+	}
+}

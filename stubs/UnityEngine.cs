@@ -15,9 +15,27 @@ namespace UnityEngine {
 	public class Object {
 		internal static List<Object> all = new List<Object>();
 		public string name;
+		internal bool destroyed;
 
 		public Object() {
 			all.Add( this );
+		}
+
+		// As in Unity, a destroyed object compares equal to null.
+		public static bool operator ==( Object a, Object b ) {
+			return ReferenceEquals( a, null ) || a.destroyed ? ReferenceEquals( b, null ) || b.destroyed : ReferenceEquals( a, b );
+		}
+
+		public static bool operator !=( Object a, Object b ) {
+			return !( a == b );
+		}
+
+		public override bool Equals( object other ) {
+			return base.Equals( other );
+		}
+
+		public override int GetHashCode() {
+			return base.GetHashCode();
 		}
 
 		public static Object Instantiate( Object original ) {
@@ -222,11 +240,11 @@ namespace UnityEngine {
 		}
 
 		public Object Load( string name, Type type ) {
-			return folder == null ? null : Resources.LoadFile( Path.Combine( folder, name ) );
+			return Resources.LoadFile( Path.Combine( folder, name ) );
 		}
 
 		public void Unload( bool unloadAllLoadedObjects ) {
-			folder = null;
+			destroyed = true;
 		}
 	}
 

@@ -234,5 +234,7 @@ public class ShopTests {
 		Assert.Equal( "￥6", shop.priceLabel.text );
 		shop.UnLoadAtlas();
 		Assert.All( shop.atlasSprites, sprite => Assert.Null( sprite.atlas ) );
+		shop.LoadAtlas();
+		Assert.All( shop.atlasSprites, sprite => Assert.NotNull( sprite.atlas ) );
 	}
 }

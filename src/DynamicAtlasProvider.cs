@@ -14,8 +14,12 @@ public class DynamicAtlasProvider {
 	public void ProvideAtlasForPage( DynamicAtlasEnum atlas, GameObject page, UISprite[] sprites, Action onLoaded ) {
 		if( !atlases.ContainsKey( atlas ) ) {
 			ArtResManager.LoadAtlasRes( "Atlas/" + atlas, ( error, text, bundle ) => {
+				if( bundle == null ) {
+					// The page still shows, its sprites without the atlas; the next page shown asks again.
+					Debug.Log( error );
+				}
 				bundles[atlas] = bundle;
-				atlases[atlas] = ( bundle.Load( atlas.ToString(), typeof( GameObject ) ) as GameObject ).GetComponent<UIAtlas>();
+				atlases[atlas] = bundle == null ? null : ( bundle.Load( atlas.ToString(), typeof( GameObject ) ) as GameObject ).GetComponent<UIAtlas>();
 				pages[atlas] = new Dictionary<GameObject, UISprite[]>();
 			} );
 		}
@@ -38,7 +42,9 @@ public class DynamicAtlasProvider {
 		}
 		pages[atlas].Remove( page );
 		if( pages[atlas].Count == 0 ) {
-			ArtResManager.UnloadAtlasRes( "Atlas/" + atlas, bundles[atlas], true );
+			if( bundles[atlas] != null ) {
+				ArtResManager.UnloadAtlasRes( "Atlas/" + atlas, bundles[atlas], true );
+			}
 			bundles.Remove( atlas );
 			atlases.Remove( atlas );
 			pages.Remove( atlas );

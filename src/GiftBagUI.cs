@@ -642,6 +642,12 @@ public class GiftBagUI : BaseUI, IDynamicUIRes {
 	void BundleRequestFinished( string error, string text, AssetBundle recieveBundle )
 	{
 		this.AssetBundle = recieveBundle;
+		if( recieveBundle == null ) {
+			// The page still shows, its sprites without the atlas.
+			Debug.Log( error );
+			AfterLoadAtlas();
+			return;
+		}
 		// Expects the bundle to hold a GameObject named LessUsed carrying a UIAtlas.
 		this.activityAtlas = (this.assetBundle.Load ("LessUsed", typeof(GameObject)) as GameObject).GetComponent<UIAtlas>();
 		SetSpriteAtlas(this.activityAtlas);

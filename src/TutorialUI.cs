@@ -146,13 +146,13 @@ public class TutorialUI : MonoBehaviour {
 
             tutorialDialog.SetActive( true );
             // Battle-tutorial steps use a fixed 260 height. Elsewhere the background grows with
-            // the text: a 200 px label gives 200 + 82 = 282, and any label under 128 px gets the
+            // the text: a 200 px label gives 200 + 82 = 282, and any label under 148 px gets the
             // fixed 230.
             if ( TutorialManager.CurrentIndex >= TutorialManager.Index_EnterBattle && TutorialManager.CurrentIndex <= TutorialManager.Index_StartFightVSZhangJiao ) {
                 dialogMenuBGSprite.height = 260;
             }
             else {
-				if ( speakLabel.height >= 128) {
+				if ( speakLabel.height >= 148) {
 					dialogMenuBGSprite.height = speakLabel.height + 82;
 				}
                 else {

@@ -3,9 +3,9 @@ using UnityEngine;
 public class ArtResManager {
 	public const string LessUsed_Res_Path = "Atlas/LessUsed";
 
-	public delegate void LoadBandleFinishedHandler( string error, string text, AssetBundle bundle );
+	public delegate void LoadBundleFinishedHandler( string error, string text, AssetBundle bundle );
 
-	public static void LoadAtlasRes( string path, LoadBandleFinishedHandler handler ) {
+	public static void LoadAtlasRes( string path, LoadBundleFinishedHandler handler ) {
 		AssetBundle bundle = AssetBundle.CreateFromFile( path );
 		handler( bundle == null ? "No asset bundle at " + path : null, string.Empty, bundle );
 	}

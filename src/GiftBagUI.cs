@@ -633,7 +633,7 @@ public class GiftBagUI : BaseUI, IDynamicUIRes {
 	{
 		// A bundle already held is reused without loading it again.
 		if( AssetBundle == null ) {
-			ArtResManager.LoadAtlasRes( ArtResManager.LessUsed_Res_Path, new ArtResManager.LoadBandleFinishedHandler( BundleRequestFinished ) );
+			ArtResManager.LoadAtlasRes( ArtResManager.LessUsed_Res_Path, BundleRequestFinished );
 		} else {
 			AfterLoadAtlas();
 		}

@@ -185,7 +185,7 @@ public class TutorialUI : MonoBehaviour {
             // The hero is looked up before the Unknow check, so GameSystem.Heros needs an Unknow
             // entry too. Its portrait is still loaded even though a player or "me" name is shown
             // instead.
-            Hero hero = GameSystem.Heros[(HeroId)id];
+            Hero hero = GameSystem.Heros[id];
             if ( id == HeroId.Unknow ) {
                 // Steps from the naming step onward know the player's chosen name. Earlier steps
                 // fall back to a generic "me" label.

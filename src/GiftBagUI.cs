@@ -281,7 +281,7 @@ public class GiftBagUI : BaseUI, IDynamicUIRes {
 		}
 		// Scale is reset because setting transform.parent keeps world scale, which can leave the
 		// local scale changed.
-		giftBagItem.transform.localScale = new Vector3(1f, 1f, 1f);
+		giftBagItem.transform.localScale = Vector3.one;
 		
 		return giftBagItem;
 	}

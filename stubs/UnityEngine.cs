@@ -129,7 +129,7 @@ namespace UnityEngine {
 		Transform parentTransform;
 		List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
-		public Vector3 localScale = new Vector3( 1f, 1f, 1f );
+		public Vector3 localScale = Vector3.one;
 
 		public Transform parent {
 			get { return parentTransform; }
@@ -198,6 +198,10 @@ namespace UnityEngine {
 			this.x = x;
 			this.y = y;
 			this.z = z;
+		}
+
+		public static Vector3 one {
+			get { return new Vector3( 1f, 1f, 1f ); }
 		}
 
 		public static Vector3 operator +( Vector3 a, Vector3 b ) {
